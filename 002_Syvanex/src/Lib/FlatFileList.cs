@@ -1,0 +1,94 @@
+using System.Collections.Generic;
+using System.IO;
+
+namespace SYVANEX.Lib
+{
+	/// <summary>
+	/// Walks a folder tree into a flat list. Every file and subfolder is offered to the Accept
+	/// events before it is taken.
+	/// </summary>
+	public class FlatFileListCreator
+	{
+		private IList<FlatFile> fileList = new List<FlatFile>();
+		private AcceptFileArgs acceptFileArgs = new AcceptFileArgs();
+		private AcceptDirArgs acceptDirArgs = new AcceptDirArgs();
+
+		string rootDirectory;
+		bool scanSubdirectories;
+
+		public void CreateList(string rootDirectory, bool scanSubdirectories, IList<FlatFile> flatfileList)
+		{
+			// The caller's list is used directly and cleared first, so anything already in it is
+			// lost.
+			fileList = flatfileList;
+
+			this.rootDirectory = rootDirectory;
+			this.scanSubdirectories = scanSubdirectories;
+
+			fileList.Clear();
+			FlatDir dir = new FlatDir(this.rootDirectory, null);
+			DirectoryInfo root = new DirectoryInfo(rootDirectory);
+			ScanDir(root, dir);
+		}
+
+		private void ScanDir(DirectoryInfo parentDirInfo, FlatDir parentDir)
+		{
+			// Scan files
+			foreach (FileInfo files in parentDirInfo.GetFiles())
+			{
+				// One args object is reused for every file, so handlers must not keep it past the
+				// call.
+				acceptFileArgs.fileInfo = files;
+				acceptFileArgs.Accept = true;
+
+				DoAcceptFile(this, acceptFileArgs);
+
+				// Add valid file to list
+				if (acceptFileArgs.Accept)
+				{
+					fileList.Add(new FlatFile(files, parentDir));
+				}
+			}
+
+			// Scan subderictories
+			if (scanSubdirectories)
+			{
+				foreach (DirectoryInfo dirs in parentDirInfo.GetDirectories())
+				{
+					acceptDirArgs.Name = dirs.Name;
+					acceptDirArgs.Accept = true;
+
+					// This resolves to the AcceptDirArgs overload. A rejected folder is not
+					// descended into at all.
+					DoAcceptFile(this, acceptDirArgs);
+
+					// Add dir to list
+					if (acceptDirArgs.Accept)
+					{
+						ScanDir(dirs, new FlatDir(dirs.Name, parentDir));
+					}
+				}
+			}
+		}
+
+		public event AcceptFileHandler AcceptFile;
+		protected virtual void DoAcceptFile(object sender, AcceptFileArgs e)
+		{
+			if (AcceptFile != null)
+			{
+				AcceptFile(this, acceptFileArgs);
+			}
+		}
+
+		public event AcceptDirHandler AcceptDir;
+		protected virtual void DoAcceptFile(object sender, AcceptDirArgs e)
+		{
+			if (AcceptDir != null)
+			{
+				AcceptDir(this, acceptDirArgs);
+			}
+		}
+	}
+
+	public enum FlatFileSortMode { Path, Name, Time, Size };
+}

@@ -1,0 +1,60 @@
+using System;
+
+namespace Syvanex.Lib
+{
+	public class MultipleWildCardMatcher
+	{
+		string masks;
+		public string Masks
+		{
+			get { return masks; }
+		}
+
+		string separator;
+		public string Separator
+		{
+			get { return separator; }
+		}
+		
+		/// <summary>
+		/// Example: "*.cs;*.txt" with ";" gives two matchers. Empty entries are dropped, and a list
+		/// left with none throws.
+		/// </summary>
+		public void SetMasks(string masks, string separator)
+		{
+			this.masks = masks;
+			this.separator = separator;
+			var sep = new string[] { separator };
+			var arr = masks.Split(sep, StringSplitOptions.RemoveEmptyEntries);
+			if(arr.Length == 0)
+				throw new InvalidOperationException("Empty mask");
+			matchers = new WildCardMatcher[arr.Length];
+			for (int i = 0; i < arr.Length; i++)
+			{
+				matchers[i] = new WildCardMatcher(arr[i]);
+			}
+		}
+
+		WildCardMatcher[] matchers;
+
+		public MultipleWildCardMatcher() { }
+
+		public MultipleWildCardMatcher(string masks, string separator)
+		{
+			SetMasks(masks, separator);
+		}
+
+		/// <summary>
+		/// True if any mask matches. SetMasks must be called first.
+		/// </summary>
+		public bool Matches(string filename)
+		{
+			foreach (var mc in matchers)
+				if (mc.Matches(filename))
+					return true;
+			return false;
+		}
+
+
+	}
+}
