@@ -103,10 +103,10 @@ namespace Syvanex.Configuration
 			// restored position and size.
 			GetWindowPlacement(new HandleRef(form, form.Handle), ref p);
 
-			// Example: left 100 and right 500 give a width of 401.
+			// Right and bottom are exclusive. Example: left 100 and right 500 give a width of 400.
 			Rectangle bounds = new Rectangle(p.rcNormalPosition_left, p.rcNormalPosition_top,
-				p.rcNormalPosition_right - p.rcNormalPosition_left + 1,
-				p.rcNormalPosition_bottom - p.rcNormalPosition_top + 1);
+				p.rcNormalPosition_right - p.rcNormalPosition_left,
+				p.rcNormalPosition_bottom - p.rcNormalPosition_top);
 
 			section += ".formPlacement";
 			storage.SetValue<int>(section, "windowState", (int)form.WindowState);

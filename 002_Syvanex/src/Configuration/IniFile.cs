@@ -163,7 +163,7 @@ namespace Syvanex.Configuration
 								catch (ArgumentException)
 								{
 									if (throwOnErrors)
-										throw new InvalidDataException("Duplicate section");
+										throw new InvalidDataException("Duplicate key");
 								}
 							}
 						}

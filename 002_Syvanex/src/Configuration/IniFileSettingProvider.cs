@@ -99,9 +99,19 @@ namespace Syvanex.Configuration
 			return 2;
 		}
 
-		public SettingsPropertyValueCollection GetPropertyValues(SettingsContext context, SettingsPropertyCollection props)
+		/// <summary>
+		/// IniFile skips an empty section, so under the default empty SettingsKey the settings
+		/// class's name is the section.
+		/// </summary>
+		private static string GetSection(SettingsContext context)
 		{
 			string section = (string)context["SettingsKey"];
+			return string.IsNullOrEmpty(section) ? (string)context["GroupName"] : section;
+		}
+
+		public SettingsPropertyValueCollection GetPropertyValues(SettingsContext context, SettingsPropertyCollection props)
+		{
+			string section = GetSection(context);
 			SettingsPropertyValueCollection values = new SettingsPropertyValueCollection();
 			foreach (SettingsProperty prop in props)
 			{
@@ -125,7 +135,7 @@ namespace Syvanex.Configuration
 
 		public void SetPropertyValues(SettingsContext context, SettingsPropertyValueCollection values)
 		{
-			string section = (string)context["SettingsKey"];
+			string section = GetSection(context);
 			foreach (SettingsPropertyValue v in values)
 			{
 				var f = GetIniFile(context, GetFileIndex(v.Property));

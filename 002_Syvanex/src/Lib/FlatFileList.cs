@@ -90,5 +90,32 @@ namespace SYVANEX.Lib
 		}
 	}
 
+	/// <summary>
+	/// A folder of the walk: the root holds the root path, a subfolder its own name.
+	/// </summary>
+	public class FlatDir
+	{
+		public readonly string Name;
+		public readonly FlatDir Parent;
+
+		public FlatDir(string name, FlatDir parent)
+		{
+			Name = name;
+			Parent = parent;
+		}
+	}
+
+	public class FlatFile
+	{
+		public readonly FileInfo FileInfo;
+		public readonly FlatDir Dir;
+
+		public FlatFile(FileInfo fileInfo, FlatDir dir)
+		{
+			FileInfo = fileInfo;
+			Dir = dir;
+		}
+	}
+
 	public enum FlatFileSortMode { Path, Name, Time, Size };
 }

@@ -26,9 +26,10 @@ namespace Syvanex.Lib
 		protected override void OnLoad(EventArgs e)
 		{
 			// Storage and section are resolved and settings read before base.OnLoad raises Load,
-			// so Load handlers see restored values.
+			// so Load handlers see restored values. A SectionName set before load is kept.
 			storage = InitSettingsStorage();
-			sectionName = GetSectionName();
+			if (string.IsNullOrEmpty(sectionName))
+				sectionName = GetSectionName();
 			ReadSettings();
 			base.OnLoad(e);
 		}

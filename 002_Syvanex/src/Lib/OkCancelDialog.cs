@@ -37,6 +37,7 @@ namespace Syvanex.Lib
 			// 
 			// okButton
 			// 
+			this.okButton.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.okButton.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
 			this.okButton.Location = new System.Drawing.Point(55, 227);
 			this.okButton.Name = "okButton";
@@ -47,6 +48,7 @@ namespace Syvanex.Lib
 			// 
 			// cancelButton
 			// 
+			this.cancelButton.DialogResult = System.Windows.Forms.DialogResult.Cancel;
 			this.cancelButton.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
 			this.cancelButton.Location = new System.Drawing.Point(155, 227);
 			this.cancelButton.Name = "cancelButton";

@@ -15,6 +15,7 @@ namespace Syvanex.Lib
 
 		public UserControlWithSettings()
 		{
+			InitializeComponent();
 			settings = new SettingsContainer();
 		}
 
@@ -46,9 +47,15 @@ namespace Syvanex.Lib
 			return settings.Remove(s);
 		}
 
+		/// <summary>
+		/// Searches the children only: this control is itself a setting.
+		/// </summary>
 		public void AddAllControlSetting()
 		{
-			AddSettingsOf(this);
+			foreach (Control c in Controls)
+			{
+				AddSettingsOf(c);
+			}
 		}
 
 		protected void AddSettingsOf(Control c)

@@ -25,12 +25,11 @@ namespace Syvanex.Lib.Windows.Forms
 		}
 
 		/// <summary>
-		/// Applies a forwarded wheel event only while the mouse lies inside the screen rectangle
-		/// computed here.
+		/// Applies a forwarded wheel event only while the mouse lies over this control.
 		/// </summary>
 		public void ScrollOnMouse(MouseEventArgs e)
 		{
-			if(RectangleToScreen(Bounds).Contains(Control.MousePosition))
+			if(RectangleToScreen(ClientRectangle).Contains(Control.MousePosition))
 				OnMouseWheel(e);
 		}
 	}
