@@ -1,9 +1,6 @@
 using System;
 using System.IO;
 using Syvanex.Configuration;
-using Xunit;
-
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Syvanex.Tests
 {
