@@ -52,7 +52,6 @@ namespace Syvanex.Tests
 				ini.FileName = Path.Combine(folder, "bad.ini");
 				ini.Open(Reader(text), false);
 				Assert.Equal(message, Assert.Throws<InvalidDataException>(() => ini.Open(Reader(text), true)).Message);
-				ini.Clear();
 			}
 		}
 
@@ -70,7 +69,6 @@ namespace Syvanex.Tests
 				Assert.Equal(3, count.Value);
 				Assert.Equal("default", missing.Value);
 				Assert.Equal("x", ini.GetDefValue("main", "name", ""));
-				ini.Clear();
 			}
 		}
 

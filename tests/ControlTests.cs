@@ -70,7 +70,6 @@ namespace Syvanex.Tests
 				Assert.Equal(3, combo.Items.Count);
 				combo.Release(Keys.Delete | Keys.Control);
 				Assert.Empty(combo.Items);
-				ini.Clear();
 			}
 		}
 

@@ -41,7 +41,6 @@ namespace Syvanex.Tests
 				var read = new MRUList();
 				read.Read(ini, "main");
 				Assert.Equal(new object[] { "d", "a", "c" }, read.List.Cast<object>());
-				ini.Clear();
 			}
 
 			var fixedSize = new MRUList { List = new object[] { "x", "y" } };
