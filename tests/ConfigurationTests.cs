@@ -37,6 +37,10 @@ namespace Syvanex.Tests
 				ini.Save();
 				Assert.False(File.Exists(path));
 			}
+			// A dirty file with no name cannot be saved; its finalizer must not throw for that.
+			var unnamed = new IniFile();
+			unnamed.Open(Reader("[one]\na=1\n"), false);
+			typeof(IniFile).GetMethod("Finalize", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(unnamed, null);
 		}
 
 		[Theory]
@@ -61,7 +65,7 @@ namespace Syvanex.Tests
 			using (var ini = new IniFile())
 			{
 				ini.FileName = Path.Combine(folder, "c.ini");
-				var written = new SettingsContainer { new Setting<int>("count", 3), new Setting<string>("name", "x") };
+				var written = new SettingsContainer { new Setting<string>("unset"), new Setting<int>("count", 3), new Setting<string>("name", "x") };
 				written.Write(ini, "main");
 				var count = new Setting<int>("count");
 				var missing = new Setting<string>("missing", "default");
@@ -80,6 +84,14 @@ namespace Syvanex.Tests
 			{
 				get { return (int)this["Count"]; }
 				set { this["Count"] = value; }
+			}
+
+			// No default and never set, so its serialized value is null when saved.
+			[UserScopedSetting]
+			public string Name
+			{
+				get { return (string)this["Name"]; }
+				set { this["Name"] = value; }
 			}
 
 			[ApplicationScopedSetting, DefaultSettingValue("app")]

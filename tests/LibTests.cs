@@ -47,6 +47,8 @@ namespace Syvanex.Tests
 			Assert.Equal(2, fixedSize.Capacity);
 			fixedSize.Push("y");
 			Assert.Equal(new object[] { "y", "x" }, fixedSize.List.Cast<object>());
+			fixedSize.Push("z");
+			Assert.Equal(new object[] { "z", "y" }, fixedSize.List.Cast<object>());
 			Assert.Throws<InvalidOperationException>(() => fixedSize.Capacity = 3);
 		}
 

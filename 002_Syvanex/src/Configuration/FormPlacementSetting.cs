@@ -63,14 +63,14 @@ namespace Syvanex.Configuration
 
 			// Fits the bounds into the working area of the screen they fall on. Example: area
 			// bottom 1040, Y 900 and height 300 give a bottom of 1200, so Y moves up to 740. If Y
-			// is then negative, it is pinned to 0 and the height shrinks.
+			// is then above the area, it is pinned to the area's top and the height shrinks.
 			var rr = Screen.FromRectangle(bounds).WorkingArea;
 			int dif = rr.Bottom - bounds.Bottom;
 			if (dif < 0)
 				bounds.Y += dif;
-			if (bounds.Y < 0)
+			if (bounds.Y < rr.Top)
 			{
-				bounds.Y = 0;
+				bounds.Y = rr.Top;
 				dif = rr.Bottom - bounds.Bottom;
 				if (dif < 0)
 					bounds.Height += dif;
@@ -78,9 +78,9 @@ namespace Syvanex.Configuration
 			dif = rr.Right - bounds.Right;
 			if (dif < 0)
 				bounds.X += dif;
-			if (bounds.X < 0)
+			if (bounds.X < rr.Left)
 			{
-				bounds.X = 0;
+				bounds.X = rr.Left;
 				dif = rr.Right - bounds.Right;
 				if (dif < 0)
 					bounds.Width += dif;

@@ -75,7 +75,9 @@ namespace Syvanex.Configuration
 		{
 			if (!disposed)
 			{
-				Save();
+				// An exception thrown by the finalizer would end the process, so there it is dropped.
+				try { Save(); }
+				catch (Exception) { if (disposing) throw; }
 				disposed = true;
 			}
 		}
@@ -363,7 +365,7 @@ namespace Syvanex.Configuration
 
 		public virtual void SetValue<T>(string sectionName, string name, T value)
 		{
-			SetString(sectionName, name, value.ToString());
+			SetString(sectionName, name, Convert.ToString(value));
 		}
 
 		public virtual bool GetOutValue<T>(string sectionName, string name, out T value)

@@ -139,7 +139,7 @@ namespace Syvanex.Configuration
 			foreach (SettingsPropertyValue v in values)
 			{
 				var f = GetIniFile(context, GetFileIndex(v.Property));
-				f.SetString(section, v.Name, v.SerializedValue.ToString());
+				f.SetString(section, v.Name, Convert.ToString(v.SerializedValue));
 			}
 			// Without AutoSave, changes stay in memory until SaveSettings runs.
 			if(AutoSave)

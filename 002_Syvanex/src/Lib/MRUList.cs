@@ -69,6 +69,12 @@ namespace SYVANEX.Lib
         public void Push(object item)
         {
             int i = List.IndexOf(item);
+            // A fixed-size list cannot grow, so a new item takes the oldest one's place.
+            if (i < 0 && list.IsFixedSize)
+            {
+                i = list.Count - 1;
+                list[i] = item;
+            }
             if (i < 0)
             {
                 List.Insert(0, item);

@@ -60,7 +60,8 @@ namespace SYVANEX.Lib
         public bool IsPlaying()
         {
             // Based on the declared duration, not on the sound actually ending.
-            return Environment.TickCount < playEndTick;
+            // Zero means stopped. The difference stays right when the tick count wraps.
+            return playEndTick != 0 && (playEndTick == int.MaxValue || Environment.TickCount - playEndTick < 0);
         }
 
         private SignalInfo currentSignalInfo;
