@@ -91,7 +91,6 @@ namespace Syvanex.Tests
 			public string Name
 			{
 				get { return (string)this["Name"]; }
-				set { this["Name"] = value; }
 			}
 
 			[ApplicationScopedSetting, DefaultSettingValue("app")]
