@@ -64,24 +64,24 @@ namespace Syvanex.Configuration
 			// Fits the bounds into the working area of the screen they fall on. Example: area
 			// bottom 1040, Y 900 and height 300 give a bottom of 1200, so Y moves up to 740. If Y
 			// is then above the area, it is pinned to the area's top and the height shrinks.
-			var rr = Screen.FromRectangle(bounds).WorkingArea;
-			int dif = rr.Bottom - bounds.Bottom;
+			var workingArea = Screen.FromRectangle(bounds).WorkingArea;
+			int dif = workingArea.Bottom - bounds.Bottom;
 			if (dif < 0)
 				bounds.Y += dif;
-			if (bounds.Y < rr.Top)
+			if (bounds.Y < workingArea.Top)
 			{
-				bounds.Y = rr.Top;
-				dif = rr.Bottom - bounds.Bottom;
+				bounds.Y = workingArea.Top;
+				dif = workingArea.Bottom - bounds.Bottom;
 				if (dif < 0)
 					bounds.Height += dif;
 			}
-			dif = rr.Right - bounds.Right;
+			dif = workingArea.Right - bounds.Right;
 			if (dif < 0)
 				bounds.X += dif;
-			if (bounds.X < rr.Left)
+			if (bounds.X < workingArea.Left)
 			{
-				bounds.X = rr.Left;
-				dif = rr.Right - bounds.Right;
+				bounds.X = workingArea.Left;
+				dif = workingArea.Right - bounds.Right;
 				if (dif < 0)
 					bounds.Width += dif;
 			}

@@ -34,11 +34,11 @@ namespace SYVANEX.Lib
 		private void ScanDir(DirectoryInfo parentDirInfo, FlatDir parentDir)
 		{
 			// Scan files
-			foreach (FileInfo files in parentDirInfo.GetFiles())
+			foreach (FileInfo fileInfo in parentDirInfo.GetFiles())
 			{
 				// One args object is reused for every file, so handlers must not keep it past the
 				// call.
-				acceptFileArgs.fileInfo = files;
+				acceptFileArgs.fileInfo = fileInfo;
 				acceptFileArgs.Accept = true;
 
 				DoAcceptFile(this, acceptFileArgs);
@@ -46,16 +46,16 @@ namespace SYVANEX.Lib
 				// Add valid file to list
 				if (acceptFileArgs.Accept)
 				{
-					fileList.Add(new FlatFile(files, parentDir));
+					fileList.Add(new FlatFile(fileInfo, parentDir));
 				}
 			}
 
-			// Scan subderictories
+			// Scan subdirectories
 			if (scanSubdirectories)
 			{
-				foreach (DirectoryInfo dirs in parentDirInfo.GetDirectories())
+				foreach (DirectoryInfo dirInfo in parentDirInfo.GetDirectories())
 				{
-					acceptDirArgs.Name = dirs.Name;
+					acceptDirArgs.Name = dirInfo.Name;
 					acceptDirArgs.Accept = true;
 
 					// This resolves to the AcceptDirArgs overload. A rejected folder is not
@@ -65,7 +65,7 @@ namespace SYVANEX.Lib
 					// Add dir to list
 					if (acceptDirArgs.Accept)
 					{
-						ScanDir(dirs, new FlatDir(dirs.Name, parentDir));
+						ScanDir(dirInfo, new FlatDir(dirInfo.Name, parentDir));
 					}
 				}
 			}

@@ -183,19 +183,19 @@ namespace SYVANEX.Lib
                 Rectangle r = GetBarRect(i);
                 if (r.IntersectsWith(e.ClipRectangle))
                 {
-                    int max = r.Width;
+                    int fullWidth = r.Width;
                     BarInfo bar = barInfo[i];
                     // The max and min checks come before the division, so a range with min equal
                     // to max never divides by zero. Example: range 0 to 1, value 0.3 and width 128
                     // give 38.4 + 0.5, truncated to 38. The designer shows every bar full.
-                    int fillWidth = (DesignMode || bar.value >= bar.max) ? max :
-                        bar.value <= bar.min ? 0 : (int)((bar.value - bar.min) / (bar.max - bar.min) * max + 0.5);
+                    int fillWidth = (DesignMode || bar.value >= bar.max) ? fullWidth :
+                        bar.value <= bar.min ? 0 : (int)((bar.value - bar.min) / (bar.max - bar.min) * fullWidth + 0.5);
                     r.Width = fillWidth;
                     e.Graphics.FillRectangle(bar.fillBrush, r);
                     // The bar rectangle always starts at x 0, so the empty part begins right after
                     // the fill.
                     r.X = fillWidth;
-                    r.Width = max - fillWidth;
+                    r.Width = fullWidth - fillWidth;
                     e.Graphics.FillRectangle(bar.emptyBrush, r);
                 }
             }

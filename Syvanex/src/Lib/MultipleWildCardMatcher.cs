@@ -25,13 +25,13 @@ namespace Syvanex.Lib
 			this.masks = masks;
 			this.separator = separator;
 			var sep = new string[] { separator };
-			var arr = masks.Split(sep, StringSplitOptions.RemoveEmptyEntries);
-			if(arr.Length == 0)
+			var maskArray = masks.Split(sep, StringSplitOptions.RemoveEmptyEntries);
+			if(maskArray.Length == 0)
 				throw new InvalidOperationException("Empty mask");
-			matchers = new WildCardMatcher[arr.Length];
-			for (int i = 0; i < arr.Length; i++)
+			matchers = new WildCardMatcher[maskArray.Length];
+			for (int i = 0; i < maskArray.Length; i++)
 			{
-				matchers[i] = new WildCardMatcher(arr[i]);
+				matchers[i] = new WildCardMatcher(maskArray[i]);
 			}
 		}
 
