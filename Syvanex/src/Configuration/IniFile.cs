@@ -19,9 +19,9 @@ namespace Syvanex.Configuration
 		/// </summary>
 		public enum FileLocation
 		{
-			ApplicationData = 26,
-			CommonApplicationData = 35,
-			LocalApplicationData = 28,
+			ApplicationData = (int)Environment.SpecialFolder.ApplicationData,
+			CommonApplicationData = (int)Environment.SpecialFolder.CommonApplicationData,
+			LocalApplicationData = (int)Environment.SpecialFolder.LocalApplicationData,
 			AppExeFileLocation = 29,
 		}
 		#endregion
@@ -214,7 +214,7 @@ namespace Syvanex.Configuration
 			set
 			{
 				// Changing the encoding marks the file dirty, so the next Save rewrites it.
-				if ((object)encoding != value)
+				if (encoding != value)
 				{
 					encoding = value;
 					isDirty = true;

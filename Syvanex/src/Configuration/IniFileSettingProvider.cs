@@ -90,8 +90,7 @@ namespace Syvanex.Configuration
 		public virtual void Initialize()
 		{
 			// The count must cover every index GetFileIndexByAttributeType can return.
-			var count = GetDocumentsCount();
-			documents = new IniFile[count];
+			documents = new IniFile[GetDocumentsCount()];
 		}
 		
 		protected virtual int GetDocumentsCount()
@@ -226,8 +225,7 @@ namespace Syvanex.Configuration
 						folder = Path.Combine(folder, Application.ProductVersion);
 					
 					Directory.CreateDirectory(folder);
-					folder = Path.Combine(folder, Path.GetFileName(Application.ExecutablePath)) + ".ini";
-					return folder;
+					return Path.Combine(folder, Path.GetFileName(Application.ExecutablePath)) + ".ini";
 				default:
 					throw new ArgumentOutOfRangeException("Invalid file location index");
 			}

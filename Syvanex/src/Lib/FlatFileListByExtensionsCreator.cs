@@ -11,7 +11,7 @@ namespace SYVANEX.Lib
 		{
 			// The extension decides first. AcceptFile handlers then see that result and may change
 			// it.
-			e.Accept = AcceptFileByExtension(e.fileInfo.Name); ;
+			e.Accept = AcceptFileByExtension(e.fileInfo.Name);
 			base.DoAcceptFile(sender, e);
 		}
 

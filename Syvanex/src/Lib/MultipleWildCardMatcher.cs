@@ -24,8 +24,7 @@ namespace Syvanex.Lib
 		{
 			this.masks = masks;
 			this.separator = separator;
-			var sep = new string[] { separator };
-			var maskArray = masks.Split(sep, StringSplitOptions.RemoveEmptyEntries);
+			var maskArray = masks.Split(new string[] { separator }, StringSplitOptions.RemoveEmptyEntries);
 			if(maskArray.Length == 0)
 				throw new InvalidOperationException("Empty mask");
 			matchers = new WildCardMatcher[maskArray.Length];
